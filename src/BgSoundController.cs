@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class BgSoundController : MonoBehaviour
+{
+	private static BgSoundController instance=null;
+
+	public static BgSoundController Instance
+	{
+		get
+		{
+			return instance;
+		}
+	}
+	void Awake()
+	{
+
+
+		// Keeps a single instance across scene loads; a duplicate created by reloading a scene
+		// destroys itself.
+		if (instance != null && instance != this)
+		{
+			Destroy(this.gameObject);
+			return;
+		}
+		else
+		{
+			instance = this;
+		}
+		DontDestroyOnLoad(this.gameObject);    
+	}
+}
