@@ -791,13 +791,12 @@ public class Customer : MonoBehaviour
         else if(wherefrom==2)
         {
             changingSortingOrder(true, 100, 0);
-            // A guest who times out at the desk after a key was given gives up the room and tells
-            // the key grid. One with no room skips this block.
+            // The key grid stops serving this guest. One who was given a key also gives up the room.
+            GameObject.Find("keygride").GetComponent<keyAssiging>().CustomerLeaving();
             if (roomNumber != -1)
             {
                 room.GetComponent<doorTapping>().character = null;
                 room.GetComponent<doorTapping>().canTapped = false;
-                GameObject.Find("keygride").GetComponent<keyAssiging>().CustomerLeaving();
                 gameObject.transform.GetChild(4).gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
                 roomNumber = -1;
                 room = null;

@@ -86,15 +86,15 @@ public class GamePlay : MonoBehaviour
 		TsAdsManager.RateUs();
 		rateusPopup.SetActive(false);
 		    PlayerPrefs.SetInt("Rateus", 1);
+		later();
 	}
 
-	/// <summary>
-	/// The timer is not started here, so after "later" the countdown stays idle.
-	/// </summary>
 	public void later()
 	{
 		generatingCustomer();
 		rateusPopup.SetActive(false);
+		if (!GameManager.Instance.IsTutorial)
+			forTimer = true;
 	}
 
 

@@ -8,6 +8,8 @@ using UnityEngine;
 /// </summary>
 public class LoadImage : MonoBehaviour
 {
+    // The ad server's address, set in the scene.
+    public string AdServer = "http://203.0.113.10";
     private string WebUrl;
     private Texture2D tex;
     private WWW Link;
@@ -24,7 +26,7 @@ public class LoadImage : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            WebUrl = "http://203.0.113.10/unity-ads/api/getAdImg?id=6";
+            WebUrl = AdServer + "/unity-ads/api/getAdImg?id=6";
             // The 4x4 size is only a starting size. LoadImageIntoTexture replaces it with the
             // downloaded image's size.
             tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
@@ -40,7 +42,7 @@ public class LoadImage : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            using (UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Get("http://203.0.113.10/unity-ads/api/getAdPs?id=6"))
+            using (UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Get(AdServer + "/unity-ads/api/getAdPs?id=6"))
             {
                 yield return www.SendWebRequest();
 
@@ -63,7 +65,7 @@ public class LoadImage : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            using (UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Get("http://203.0.113.10/unity-ads/api/getAdStatus?id=6"))
+            using (UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Get(AdServer + "/unity-ads/api/getAdStatus?id=6"))
             {
                 yield return www.SendWebRequest();
 
