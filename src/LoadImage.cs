@@ -32,9 +32,17 @@ public class LoadImage : MonoBehaviour
             tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
             Link = new WWW(WebUrl);
             yield return Link;
-            Link.LoadImageIntoTexture(tex);
-            GameManager.Instance.texture = tex;
-            Analytics.LogEvent("Image is Loaded", "Image is Loaded");
+            if (!string.IsNullOrEmpty(Link.error))
+            {
+                Debug.Log(Link.error);
+            }
+            else
+            {
+                Link.LoadImageIntoTexture(tex);
+                GameManager.Instance.texture = tex;
+                Analytics.LogEvent("Image is Loaded", "Image is Loaded");
+            }
+            Link.Dispose();
         }
     }
 

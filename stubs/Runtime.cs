@@ -313,7 +313,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class WWW
+	public class WWW : IDisposable
 	{
 		internal static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 		readonly byte[] bytes;
@@ -339,6 +339,10 @@ namespace UnityEngine
 				texture.width = BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(16));
 				texture.height = BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(20));
 			}
+		}
+
+		public void Dispose()
+		{
 		}
 	}
 }

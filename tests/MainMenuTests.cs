@@ -141,13 +141,16 @@ public class AdServerTests : Play, IClassFixture<AdServer>
 	{
 		GameManager.Instance.link = "old link";
 		GameManager.Instance.boolyesno = "no";
+		Texture2D texture = GameManager.Instance.texture = new Texture2D(4, 4, TextureFormat.DXT1, false);
 		Scenes.AdServer = server.Address + "/missing";
 		Load(0);
-		Assert.Equal(2, Count("404"));
+		Assert.Equal(3, Count("404"));
+		Assert.False(Log.Contains("Image is Loaded"));
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Scenes.AdServer = server.Address;
 		Load(0);
 		Assert.Equal("old link", GameManager.Instance.link);
 		Assert.Equal("no", GameManager.Instance.boolyesno);
+		Assert.Same(texture, GameManager.Instance.texture);
 	}
 }
