@@ -127,10 +127,8 @@ public class GamePlay : MonoBehaviour
 	public void CoinsGeneration(int services)
 	{
 		GameObject.Find("CoinMovingSound").GetComponent<AudioSource>().Play();
-		int cash = 0;
-
 		// Example: 3 services at 10 per activity plus 20 per customer gives 50 coins.
-		cash = services * GameManager.Instance.CashPerActivity;
+		int cash = services * GameManager.Instance.CashPerActivity;
 		cash += GameManager.Instance.CashPerCustomer;
 		TableCoins.GetComponent<SpriteRenderer>().color = Color.white;
 
@@ -164,7 +162,6 @@ public class GamePlay : MonoBehaviour
 		Time.timeScale = 0;
 		for (int i = 0; i < GeneratedCustomer.Count; i++)
 		{
-			GeneratedCustomer[i].GetComponent<AudioSource>().volume = 0;
 			GeneratedCustomer[i].GetComponent<AudioSource>().volume = 0;
 		}
 	}
@@ -211,7 +208,7 @@ public class GamePlay : MonoBehaviour
 		{
 			GameManager.Instance.CustomerGeneratedInScene++;
 			int randomNo = Random.Range(0, customers.Length);
-			GameObject child = (GameObject)Instantiate(customers[randomNo], new Vector3(-5.56f, -1.31f, 0), Quaternion.identity);
+			GameObject child = Instantiate(customers[randomNo], new Vector3(-5.56f, -1.31f, 0), Quaternion.identity);
 			GeneratedCustomer.Add(child);
 			// If all four sofas are taken, the customer keeps its default sofaNumber.
 			for (int i = 0; i < sofa.Length; i++)
@@ -306,8 +303,7 @@ public class GamePlay : MonoBehaviour
 			PlayerPrefs.SetInt("Star" + GameManager.Instance.levelNumber + "" + 2, 1);
 			PlayerPrefs.SetInt("Star" + GameManager.Instance.levelNumber + "" + 3, 1);
 
-			int tempNum = GameManager.Instance.levelNumber + 1;
-			PlayerPrefs.SetInt("Level" + tempNum,1);
+			PlayerPrefs.SetInt("Level" + (GameManager.Instance.levelNumber + 1),1);
 		}		
 		else
 		{
