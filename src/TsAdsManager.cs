@@ -67,8 +67,7 @@ public class TsAdsManager : MonoBehaviour
     }
     public void InitializeUnityAds()
     {
-        string GameId = null;
-        GameId = AndroidUnityIDLoc;
+        string GameId = AndroidUnityIDLoc;
         // Initialization is skipped on platforms where Unity Ads is not supported.
         if (UnityEngine.Advertisements.Advertisement.isSupported)
         {
@@ -77,16 +76,14 @@ public class TsAdsManager : MonoBehaviour
     }
     public void InitializevungleAds()
     {
-        string GameId = null;
-        GameId = AndroidvungleIDLoc;
+        string GameId = AndroidvungleIDLoc;
         Debug.Log("gameidf" + GameId);
         Vungle.init(GameId);
 
     }
     public static void showvungleAds()
     {
-        string GameId = null;
-        GameId = Androidvungleplacement;
+        string GameId = Androidvungleplacement;
         Debug.Log("gameidP" + GameId);
         Vungle.playAd(GameId);
 
@@ -94,10 +91,6 @@ public class TsAdsManager : MonoBehaviour
    
     public static void ShowUnityAd()
     {
-        string GameId = null;
-
-        GameId = AndroidUnityIDLoc;
-
         // Shows the "video" placement only when it has loaded. Otherwise the call does nothing.
         if (UnityEngine.Advertisements.Advertisement.IsReady("video"))
         {
