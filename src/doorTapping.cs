@@ -17,7 +17,7 @@ public class doorTapping : MonoBehaviour {
     {
         // The saved value is keyed by the object's name. Renaming the door in the scene loses its
         // unlocked state.
-        if(PlayerPrefs.GetInt(transform.name + "") == 1)
+        if(PlayerPrefs.GetInt(transform.name) == 1)
         {
             // Child index 2 is hidden once the door is unlocked, so the child order must stay
             // fixed.

@@ -63,7 +63,7 @@ public class keyAssiging : MonoBehaviour {
                     {
                         if ( (!Rooms[i].GetComponent<doorTapping>().isLocked) && (!Rooms[i].GetComponent<doorTapping>().isOccupied) )
                         {
-                            UnlockedRooms.Add(Rooms[i].gameObject);
+                            UnlockedRooms.Add(Rooms[i]);
                             
                         }
                     }

@@ -38,12 +38,12 @@ public class serviceTapped : MonoBehaviour {
                             GameObject.Find("Indicator").GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
                         }
                         // Child 3 of the door is hidden while the staff member works there.
-                        GameManager.Instance.doorOfDemand.gameObject.transform.GetChild(3).gameObject.SetActive(false);
-                        gameObject.transform.position = GameManager.Instance.doorOfDemand.gameObject.transform.position;
+                        GameManager.Instance.doorOfDemand.transform.GetChild(3).gameObject.SetActive(false);
+                        gameObject.transform.position = GameManager.Instance.doorOfDemand.transform.position;
                         gameObject.GetComponent<Animator>().Play("Working");
                         // Read before doorOfDemand is cleared, because returnToplace needs the
                         // customer three seconds later.
-                        customerServing = GameManager.Instance.doorOfDemand.gameObject.GetComponent<doorTapping>().customerServing;
+                        customerServing = GameManager.Instance.doorOfDemand.GetComponent<doorTapping>().customerServing;
                         GameManager.Instance.demandTapped = -1;
                         GameManager.Instance.doorOfDemand = null;
                         // Float overload, so 5 to 15 seconds. The new customer spawns
