@@ -177,7 +177,7 @@ public class Customer : MonoBehaviour
             if (canTapped == true && GameManager.Instance.CanTap == true)
             {
                 // isOncounter lets only one guest check out at a time. It stays set until this
-                // guest has walked back down to the counter at 196 or 236.
+                // guest has walked back down to the counter.
                 if(!GameManager.Instance.isOncounter)
                 {
                     // Child 1's collider is enabled by takeCustomerOut, so this branch answers
@@ -459,7 +459,7 @@ public class Customer : MonoBehaviour
     public void setRoomImage(Sprite temp)
     {
         gameObject.transform.GetChild(4).gameObject.GetComponent<SpriteRenderer>().sprite = temp;
-        gameObject.transform.GetChild(4).gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+        gameObject.transform.GetChild(4).gameObject.GetComponent<SpriteRenderer>().color = Color.white;
     }
 
     public void towardsRoom()
@@ -698,7 +698,7 @@ public class Customer : MonoBehaviour
     {
 
         gameObject.transform.GetChild(1).gameObject.SetActive(true);
-        gameObject.transform.GetChild(6).gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+        gameObject.transform.GetChild(6).gameObject.GetComponent<SpriteRenderer>().color = Color.white;
         gameObject.transform.GetChild(1).gameObject.GetComponent<Animator>().Play("frontIdeal");
         room.transform.GetChild(0).gameObject.SetActive(false);
         room.transform.GetChild(1).gameObject.SetActive(true);
@@ -723,7 +723,7 @@ public class Customer : MonoBehaviour
         // set to -1 only after the slot has been freed with it.
         if (wherefrom == 1)
         {
-            // Raises the walking child by 10 again before leaving. The divide at 605 or 636 brings
+            // Raises the walking child by 10 again before leaving. The divide at the stairs brings
             // it back, which keeps the pair balanced.
             changingSortingOrder(false, 10, 0);
             if (sofaNumber == 0 || sofaNumber == 1)
