@@ -456,9 +456,9 @@ public class Customer : MonoBehaviour
     /// Shows the assigned room's image above the guest at full alpha. towardsRoom hides it again by
     /// setting alpha to 0.
     /// </summary>
-    public void setRoomImage(Sprite temp)
+    public void setRoomImage(Sprite roomImage)
     {
-        gameObject.transform.GetChild(4).gameObject.GetComponent<SpriteRenderer>().sprite = temp;
+        gameObject.transform.GetChild(4).gameObject.GetComponent<SpriteRenderer>().sprite = roomImage;
         gameObject.transform.GetChild(4).gameObject.GetComponent<SpriteRenderer>().color = Color.white;
     }
 
@@ -669,14 +669,14 @@ public class Customer : MonoBehaviour
             // The index comes from 0..generatingDemand-1 and is used straight into
             // GamePlay.demands, so generatingDemand must never be greater than that array's
             // length.
-            int temp = UnityEngine.Random.Range(0, GameManager.Instance.generatingDemand);
+            int demandNumber = UnityEngine.Random.Range(0, GameManager.Instance.generatingDemand);
             room.transform.GetChild(3).gameObject.GetComponent<SpriteRenderer>().sprite =
-                                  GameObject.Find("GamePlay").GetComponent<GamePlay>().demands[temp];
+                                  GameObject.Find("GamePlay").GetComponent<GamePlay>().demands[demandNumber];
             room.transform.GetChild(3).gameObject.SetActive(true);
             room.transform.GetChild(3).gameObject.GetComponent<BoxCollider2D>().enabled = true;
             // The same index is passed on, so the request shown and the request checked on tap are
             // always the same item.
-            room.transform.GetChild(3).gameObject.GetComponent<demandTapping>().settingDemand(temp);
+            room.transform.GetChild(3).gameObject.GetComponent<demandTapping>().settingDemand(demandNumber);
         }
         else
         {

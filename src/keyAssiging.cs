@@ -19,11 +19,11 @@ public class keyAssiging : MonoBehaviour {
         canbetapped = false;
         customerServing = null;
 	}
-	public void CustomerOnDesk(GameObject temp)
+	public void CustomerOnDesk(GameObject customer)
     {
         this.gameObject.GetComponent<Animator>().enabled = true;
         canbetapped = true;
-        customerServing = temp;
+        customerServing = customer;
         // Cleared so each customer picks from a fresh list.
         UnlockedRooms.Clear();
 
